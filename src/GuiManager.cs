@@ -8,18 +8,19 @@ using UnityEngine;
 namespace ZalvaTor.Gui
 {
 
-    [RequireComponent(typeof (Camera))]
+    [RequireComponent(typeof (UnityEngine.Camera))]
     public class GuiManager : Manager<GuiManager>
     {
         /// <summary>
-        /// Touches beyond this count would overflow the per-frame arrays in UpdateSelection.
+        /// Touches beyond this count are left out of UpdateSelection, so they can't overflow the
+        /// per-frame arrays.
         /// </summary>
         private const byte maxTouches = 4;
 
         private RaycastHit rayCastHit;
 
         /// <summary>
-        /// Copied from Input.touchCount each frame. ProcessTouchInput loops over this many entries.
+        /// Input.touchCount each frame, at most maxTouches. ProcessTouchInput loops over this many entries.
         /// </summary>
         private int touchCount; // Number of touches for this frame
 
@@ -42,7 +43,7 @@ namespace ZalvaTor.Gui
 
         public event EmptyClickEventHandler OnClickedNothing;
 
-        public Camera GuiCamera { get; protected set; }
+        public UnityEngine.Camera GuiCamera { get; protected set; }
         public int GuiLayer { get; private set; }
 
         public bool IsGuiEnabled
@@ -58,7 +59,7 @@ namespace ZalvaTor.Gui
             // the scene.
             gui.transform.position = new Vector3(1000f, 1000f, 1000f);
 
-            GuiCamera = VerifyTransformComponent<Camera>(CoreTransforms.Gui);
+            GuiCamera = VerifyTransformComponent<UnityEngine.Camera>(CoreTransforms.Gui);
             GuiCamera.isOrthoGraphic = true;
             GuiCamera.farClipPlane = 20f;
             GuiCamera.clearFlags = CameraClearFlags.Depth;
@@ -81,6 +82,16 @@ namespace ZalvaTor.Gui
             // snapshot.
             UpdateSelection();
             ProcessTouchInput();
+
+            // In the editor, the left mouse button drives the component under it.
+            if (Application.isEditor)
+            {
+                if (Input.GetMouseButtonDown(0))
+                {
+                    clickedComponent = GetComponentByRay(GuiCamera.ScreenPointToRay(Input.mousePosition));
+                }
+                ProcessMouseInput();
+            }
         }
 
         private void ProcessMouseInput()
@@ -164,7 +175,7 @@ namespace ZalvaTor.Gui
             // for processing later
             Array.Clear(nTouches, 0, maxTouches);
             Array.Clear(nTouchedComps, 0, maxTouches);
-            touchCount = Input.touchCount;
+            touchCount = Math.Min(Input.touchCount, maxTouches);
 
             if (touchCount > 0)
             {

@@ -29,12 +29,12 @@ namespace ZalvaTor.Gui.Components
         private Vector3 previousWorldPosition;
 
         /// <summary>
-        /// Normalised scroll position from 0 to 1. Reading it when offsetMax is zero (content fits
-        /// the view) divides by zero.
+        /// Normalised scroll position from 0 to 1. It reads 0 when offsetMax is zero (content fits
+        /// the view).
         /// </summary>
         public float Position
         {
-            get { return offset/offsetMax; }
+            get { return offsetMax > 0f ? offset/offsetMax : 0f; }
             set { offset = Mathf.Clamp(value, 0f, 1f)*offsetMax; }
         }
 

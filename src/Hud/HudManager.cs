@@ -44,9 +44,9 @@ namespace ZalvaTor.Gui.Hud
         public T AddHudPartByPrefab<T>(T prefab)
             where T : HudPart
         {
-            // Duplicates are checked against the static type T but stored under the prefab's
-            // runtime type. From LoadHuds, T is HudPart.
-            if (hudParts.ContainsKey(typeof (T)))
+            // Duplicates are checked under the prefab's runtime type, the key the part is stored
+            // under. From LoadHuds, T is HudPart.
+            if (hudParts.ContainsKey(prefab.GetType()))
             {
                 return null;
             }

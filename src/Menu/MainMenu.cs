@@ -34,7 +34,7 @@ namespace ZalvaTor.Gui.Menu
         /// </summary>
         private void OnEnable()
         {
-            Camera camera = Camera.main;
+            UnityEngine.Camera camera = UnityEngine.Camera.main;
             var animation = camera.GetComponent<Animation>();
             animation.clip = cameraAnimation;
             animation.Play();

@@ -44,7 +44,7 @@ namespace ZalvaTor.Gui.Hud.Components
             }
 
             var player = worldManager.MainPlayer;
-            Camera camera = Camera.main;
+            UnityEngine.Camera camera = UnityEngine.Camera.main;
 
             // Set the pointer origo to the ViewportPoint. Some games might have the 
             // ViewportPoint be the player, others might have the gui locked to one constant

@@ -1,0 +1,8 @@
+namespace ZalvaTor.Camera
+{
+    public enum CameraType
+    {
+        None,
+        ThirdPerson
+    }
+}

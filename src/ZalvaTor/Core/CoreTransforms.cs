@@ -1,0 +1,12 @@
+namespace ZalvaTor.Core
+{
+
+    /// <summary>
+    /// The core's transforms, each a child of the core object named after its value.
+    /// </summary>
+    public enum CoreTransforms
+    {
+        Gui
+    }
+
+}
