@@ -61,7 +61,7 @@ namespace ZalvaTor.Core.Managers
             return VerifyChild(AwesomeCore.GetTransform(coreTransform), name);
         }
 
-        protected static Transform VerifyChild(Transform parent, string name)
+        internal static Transform VerifyChild(Transform parent, string name)
         {
             Transform child = parent.Find(name);
 
