@@ -153,8 +153,8 @@ namespace ZalvaTor.Gui
                     downComp.UpdatePressedDown(touch.position);
                 }
 
-                // Released finger
-                if (touch.phase == TouchPhase.Ended)
+                // Released finger, or a touch the system cancelled
+                if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
                 {
                     if (downComponents.ContainsKey(touch.fingerId))
                     {

@@ -44,6 +44,16 @@ namespace ZalvaTor.Tests
         }
 
         [Fact]
+        public void CancelledTouchReleasesItsFinger()
+        {
+            scene.Frame("touch 0 began 400 210");
+            scene.Frame("touch 0 canceled 400 210");
+
+            Assert.False(scene.Gui.IsFingerIdInUse(0));
+            Assert.False(scene.MainMenu.buttonMoreGames.IsDown);
+        }
+
+        [Fact]
         public void DisableDropsThePresses()
         {
             scene.Frame("touch 0 began 400 210");

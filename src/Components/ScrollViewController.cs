@@ -80,6 +80,14 @@ namespace ZalvaTor.Gui.Components
 
         public void Reset()
         {
+            // The editor can send Reset while Content is still empty; Awake's fallback fills it and
+            // calls Reset again.
+            if (Content == null)
+            {
+                Awake();
+                return;
+            }
+
             // Force a refresh for the contents linked to this controller
             // Any calucaltions regarding extents are updates after the content component bounds are 
             // updated

@@ -196,7 +196,8 @@ namespace UnityEngine
         Began,
         Moved,
         Stationary,
-        Ended
+        Ended,
+        Canceled
     }
 
     public struct Touch
