@@ -1,4 +1,3 @@
-using ZalvaTor.Gui.Components;
 using UnityEngine;
 
 namespace ZalvaTor.Gui.Components
@@ -159,16 +158,16 @@ namespace ZalvaTor.Gui.Components
 
             float height = contents.Bounds.size.y;
 
-            // Viewport y = 0 is the bottom edge, despite the variable name.
-            Vector3 topViewport = camera.ViewportToWorldPoint(new Vector3(0.5f, 0f, 1f));
+            // Viewport y = 0 is the bottom edge.
+            Vector3 viewBottom = camera.ViewportToWorldPoint(new Vector3(0.5f, 0f, 1f));
 
             // Content grows downward from its anchor, so its lowest point is anchor.y minus its
             // height.
-            var contentTop = new Vector3(contentPos.x, contentPos.y - height);
+            var contentBottom = new Vector3(contentPos.x, contentPos.y - height);
 
             // Example: view bottom at y = -5 and content bottom at y = -12 gives offsetMax = 7.
             // Content shorter than the view gives 0, which means no scrolling.
-            offsetMax = Mathf.Clamp((topViewport.y - contentTop.y), 0f, int.MaxValue);
+            offsetMax = Mathf.Clamp((viewBottom.y - contentBottom.y), 0f, int.MaxValue);
         }
 
         private void UpdateInput()
