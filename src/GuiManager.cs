@@ -57,7 +57,7 @@ namespace ZalvaTor.Gui
             Transform gui = AwesomeCore.GetTransform(CoreTransforms.Gui);
             // Moves the GUI rig far from world content so GUI raycasts and rendering don't overlap
             // the scene.
-            gui.transform.position = new Vector3(1000f, 1000f, 1000f);
+            gui.position = new Vector3(1000f, 1000f, 1000f);
 
             GuiCamera = VerifyTransformComponent<UnityEngine.Camera>(CoreTransforms.Gui);
             GuiCamera.isOrthoGraphic = true;
@@ -199,9 +199,7 @@ namespace ZalvaTor.Gui
             if (Physics.Raycast(ray, out rayCastHit))
             {
                 Transform hit = rayCastHit.collider.transform;
-                var component = hit.GetComponent<GuiComponent>();
-
-                return component;
+                return hit.GetComponent<GuiComponent>();
             }
 
             return null;

@@ -46,10 +46,8 @@ namespace ZalvaTor.Gui.Menu
 
         private void OnPlayClicked(GuiComponent sender)
         {
-            AwesomeCore core = AwesomeCore.Instance;
-
             // Gameplay starts by loading this scene by name, so it must be included in the build.
-            core.LoadLevel("LoadingTheCity");
+            AwesomeCore.Instance.LoadLevel("LoadingTheCity");
         }
 
         private void OnMoreGamesClicked(GuiComponent sender)

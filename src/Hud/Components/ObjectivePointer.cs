@@ -38,7 +38,7 @@ namespace ZalvaTor.Gui.Hud.Components
         {
             var worldManager = Manager<WorldManager>.Instance;
 
-            if (Manager<WorldManager>.Instance.MainPlayer == null)
+            if (worldManager.MainPlayer == null)
             {
                 return;
             }

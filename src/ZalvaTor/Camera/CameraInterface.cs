@@ -53,8 +53,7 @@ namespace ZalvaTor.Camera
             // An unregistered type is ignored and the current camera stays active.
             if (!cameraControllers.ContainsKey(cameraType))
                 return;
-            CameraController cameraController = cameraControllers[cameraType];
-            SetCamera(cameraController);
+            SetCamera(cameraControllers[cameraType]);
         }
 
         public void SetCamera(CameraController camera)
@@ -77,8 +76,7 @@ namespace ZalvaTor.Camera
         {
             if (!cameraControllers.ContainsKey(cameraType))
                 return null;
-            CameraController cameraController = cameraControllers[cameraType];
-            return cameraController;
+            return cameraControllers[cameraType];
         }
 
 
